@@ -49,9 +49,6 @@ public class DeviceSettingsController : MonoBehaviour
 			// Any generation not named above, including ones newer than this list, lands here.
 			CONST.DEVICE_CLASS = DeviceClass.UltraDevice;
         }
-		
-		//override: always treat the device as a fast device
-		CONST.DEVICE_CLASS = DeviceClass.FastDevice;
 	}
 
 

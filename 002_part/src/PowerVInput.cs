@@ -93,12 +93,11 @@ public class PowerVInput : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Compares the raw state to 0 rather than a named state. Whichever PowerVKeyState member
-	/// equals 0 counts as released here, including entries Awake has not set yet.
+	/// True for the one poll in which the key was released after being held.
 	/// </summary>
 	public static bool GetKeyUp(PowerVKeyCode keyCode)
 	{
-		if((int)inputList[(int)keyCode] == 0)
+		if(inputList[(int)keyCode] == PowerVKeyState.POWERV_KEY_UP)
 		{
 			return true;
 		}
@@ -234,10 +233,10 @@ public class PowerVInput : MonoBehaviour
 	{
 		CONNECTED = true;
 		int mPadUp, mPadDown, mPadLeft, mPadRight;
-		mPadUp = Input.GetKey(KeyCode.UpArrow) ? 1 : 0;
-		mPadDown = Input.GetKey(KeyCode.DownArrow) ? 1 : 0;
-		mPadLeft = Input.GetKey(KeyCode.LeftArrow) ? 1 : 0;
-		mPadRight = Input.GetKey(KeyCode.RightArrow) ? 1 : 0;
+		mPadUp = Input.GetKey(KeyCode.UpArrow) ? 0 : 1;
+		mPadDown = Input.GetKey(KeyCode.DownArrow) ? 0 : 1;
+		mPadLeft = Input.GetKey(KeyCode.LeftArrow) ? 0 : 1;
+		mPadRight = Input.GetKey(KeyCode.RightArrow) ? 0 : 1;
 
 		ProcessInput (PowerVKeyCode.KEYCODE_DPAD_UP, mPadUp);
 		ProcessInput (PowerVKeyCode.KEYCODE_DPAD_DOWN, mPadDown);

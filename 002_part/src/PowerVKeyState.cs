@@ -1,0 +1,7 @@
+public enum PowerVKeyState
+{
+	POWERV_KEY_UNDEFINE,
+	POWERV_KEY_DOWN,
+	POWERV_KEY_HOLD,
+	POWERV_KEY_UP
+}

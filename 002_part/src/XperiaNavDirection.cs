@@ -1,0 +1,7 @@
+public enum XperiaNavDirection
+{
+	XperiaLeft,
+	XperiaRight,
+	XperiaUp,
+	XperiaDown
+}
