@@ -55,10 +55,16 @@ public abstract class GameTest : IDisposable
 		return output.ToString().Substring(from);
 	}
 
-	/// <summary>Presses a gamepad field for two polls, then releases it.</summary>
+	/// <summary>All that the game has printed.</summary>
+	protected string Printed
+	{
+		get { return output.ToString(); }
+	}
+
+	/// <summary>Presses a gamepad field for two polls, then releases it for two.</summary>
 	protected string Press(string field)
 	{
-		return Run("pad " + field + " 0", "pad " + field + " 0", "pad " + field + " 1");
+		return Run("pad " + field + " 0", "pad " + field + " 0", "pad " + field + " 1", "pad " + field + " 1");
 	}
 
 	protected static GameObject Find(string name)
