@@ -17,11 +17,6 @@ namespace UnityEngine
 			return (T)fields[fieldName];
 		}
 
-		public void Set<T>(string fieldName, T value)
-		{
-			fields[fieldName] = value;
-		}
-
 		// poll: the bridge refreshes the fields, which here the host sets directly.
 		public void Call(string methodName, params object[] args)
 		{
