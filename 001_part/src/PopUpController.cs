@@ -52,7 +52,10 @@ public class PopUpController : MonoBehaviour
 		button.methodToInvoke = method;
 	}
 	
-	void Show(PopUpType type, string text, string title, MonoBehaviour target, string callBack, params string[] buttons)
+	/// <summary>
+	/// Shows the title and the named parts (the text, the buttons) and hides the rest.
+	/// </summary>
+	void Show(PopUpType type, string text, string title, MonoBehaviour target, string callBack, params string[] parts)
 	{
 		popupGO.BroadcastMessage("Hide", true, SendMessageOptions.DontRequireReceiver);
 		currentPopUp = type;
@@ -61,21 +64,20 @@ public class PopUpController : MonoBehaviour
 		Utils.FindChildByName(popupGO, "TITLE").GetComponent<SpriteText>().Text = title;
 		Utils.FindChildByName(popupGO, "TEXT").GetComponent<SpriteText>().Text = text;
 		Utils.FindChildByName(popupGO, "TITLE").SendMessage("Hide", false);
-		Utils.FindChildByName(popupGO, "TEXT").SendMessage("Hide", false);
-		foreach(string buttonName in buttons)
+		foreach(string partName in parts)
 		{
-			Utils.FindChildByName(popupGO, buttonName).SendMessage("Hide", false);
+			Utils.FindChildByName(popupGO, partName).SendMessage("Hide", false);
 		}
 	}
 	
 	public void ShowLargeInfoPopup(string text, string title, MonoBehaviour target, string callBack)
 	{
-		Show(PopUpType.LARGE_INFO, text, title, target, callBack, "OK");
+		Show(PopUpType.LARGE_INFO, text, title, target, callBack, "TEXT", "OK");
 	}
 	
 	public void ShowLargeYesNoPopup(string text, string title, MonoBehaviour target, string callBack)
 	{
-		Show(PopUpType.LARGE_YES_NO, text, title, target, callBack, "YES", "NO");
+		Show(PopUpType.LARGE_YES_NO, text, title, target, callBack, "TEXT", "YES", "NO");
 	}
 	
 	public void TakeUserName(string title, MonoBehaviour target, string doneMethod)
