@@ -86,6 +86,14 @@ public class SkateShopTests : GameTest
 	}
 
 	[Fact]
+	public void LeavingByTheBackButtonWithTheDetailViewOpenLeavesNoHandlerOnTheShop()
+	{
+		OpenShop("tap BTN_VIEW_DETAILS", "tap BTN_BACK", "wait 0.2");
+		Assert.Equal(CONST.MAIN_MENU, Application.loadedLevelName);
+		Run("key Escape", "wait 0.2");
+	}
+
+	[Fact]
 	public void APaidPurchaseNamesTheLastBundleAndRebuildsTheProfileText()
 	{
 		OpenShop("tap BTN_250_EXP", "key Escape");

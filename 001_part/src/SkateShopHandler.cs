@@ -529,6 +529,8 @@ public class SkateShopHandler : UIController
 		
 		RRXperiaController.xperiaReturn -= OnBack;
 		RRXperiaController.xperiaDeviceBack -= OnBack;
+		RRXperiaController.xperiaReturn -= HideDetailView;
+		RRXperiaController.xperiaDeviceBack -= HideDetailView;
 	}
 	
 	void OnGamePadOpen()
