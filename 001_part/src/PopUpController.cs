@@ -61,9 +61,10 @@ public class PopUpController : MonoBehaviour
 		currentPopUp = type;
 		this.target = target;
 		this.callBack = callBack;
-		Utils.FindChildByName(popupGO, "TITLE").GetComponent<SpriteText>().Text = title;
+		GameObject titleGO = Utils.FindChildByName(popupGO, "TITLE");
+		titleGO.GetComponent<SpriteText>().Text = title;
+		titleGO.SendMessage("Hide", false);
 		Utils.FindChildByName(popupGO, "TEXT").GetComponent<SpriteText>().Text = text;
-		Utils.FindChildByName(popupGO, "TITLE").SendMessage("Hide", false);
 		foreach(string partName in parts)
 		{
 			Utils.FindChildByName(popupGO, partName).SendMessage("Hide", false);
