@@ -311,10 +311,10 @@ public class MainMenuHandler : UIController
 		if(navButtonList.Count > 0)
 		{
 			Debug.Log ("navButtonList.Count -> "+ navButtonList.Count);
-			// navIndex picks the initially highlighted button; SetControlState 1 highlights and 0
-			// clears.
+			// navIndex picks the initially highlighted button; NAV highlights it and FOCUS clears
+			// it.
 			currentNav = (UIButtonNavigation)navButtonList[navIndex];
-			currentNav.owner.SendMessage("SetControlState",1);
+			currentNav.owner.SendMessage("SetControlState",(int)BasicControlState.NAV);
 		}
 	}
 	
@@ -323,7 +323,7 @@ public class MainMenuHandler : UIController
 		if(navButtonList.Count > 0)
 		{
 			// Assumes OnGamePadOpen has already set currentNav.
-			currentNav.owner.SendMessage("SetControlState",0);
+			currentNav.owner.SendMessage("SetControlState",(int)BasicControlState.FOCUS);
 		}
 	}
 	
@@ -345,9 +345,9 @@ public class MainMenuHandler : UIController
 			UIButtonNavigation navObj = GetNavigationObject(currentNav.owner,direction);
 			if(navObj != null)
 			{
-				currentNav.owner.SendMessage("SetControlState",0);
+				currentNav.owner.SendMessage("SetControlState",(int)BasicControlState.FOCUS);
 				currentNav = navObj;
-				currentNav.owner.SendMessage("SetControlState",1);
+				currentNav.owner.SendMessage("SetControlState",(int)BasicControlState.NAV);
 			}
 			else
 			{

@@ -133,19 +133,19 @@ public class PowerVInput : MonoBehaviour
 			CAN BE 0 OR 1, WHICH ARE TRANSLATED TO 0
 			INDICATING PRESSED OR 1 INDICATING RELEASED
 		*/
-		if(value == 0 && inputList[(int)key] == PowerVKeyState.POWERV_KEY_DOWN)
+		if(value == Controller.ACTION_DOWN && inputList[(int)key] == PowerVKeyState.POWERV_KEY_DOWN)
 		{
 			inputList[(int)key] = PowerVKeyState.POWERV_KEY_HOLD;
 		} 
-		else if (value == 0 && inputList[(int)key] == PowerVKeyState.POWERV_KEY_UNDEFINE)
+		else if (value == Controller.ACTION_DOWN && inputList[(int)key] == PowerVKeyState.POWERV_KEY_UNDEFINE)
 		{
 			inputList[(int)key] = PowerVKeyState.POWERV_KEY_DOWN;
 		}
-		else if (value == 1 && inputList[(int)key] == PowerVKeyState.POWERV_KEY_HOLD)
+		else if (value == Controller.ACTION_UP && inputList[(int)key] == PowerVKeyState.POWERV_KEY_HOLD)
 		{
 			inputList[(int)key] = PowerVKeyState.POWERV_KEY_UP;
 		} 
-		else if (inputList[(int)key] == PowerVKeyState.POWERV_KEY_HOLD && value == 0)
+		else if (inputList[(int)key] == PowerVKeyState.POWERV_KEY_HOLD && value == Controller.ACTION_DOWN)
 		{
 			inputList[(int)key] = PowerVKeyState.POWERV_KEY_HOLD;
 		}
@@ -162,7 +162,7 @@ public class PowerVInput : MonoBehaviour
 			mActivity.Call("poll");
 
 			int connected = mActivity.Get<int> ("mConnection");
-			if(1 == connected)
+			if(Controller.ACTION_CONNECTED == connected)
 			{
 				CONNECTED = true;
 			} else {
@@ -213,9 +213,9 @@ public class PowerVInput : MonoBehaviour
 
 			// A zero reading is a pressed button, so anykey is true while any of the twelve keys
 			// is down.
-			if(mButtonA == 0 || mButtonB == 0 || mButtonX == 0 || mButtonY == 0 ||
-		    mButtonStart == 0 || mButtonSelect == 0 || mButtonL1 == 0 || mButtonR1 == 0 ||
-			mPadUp == 0 || mPadDown == 0 || mPadLeft == 0 || mPadRight == 0)
+			if(mButtonA == Controller.ACTION_DOWN || mButtonB == Controller.ACTION_DOWN || mButtonX == Controller.ACTION_DOWN || mButtonY == Controller.ACTION_DOWN ||
+		    mButtonStart == Controller.ACTION_DOWN || mButtonSelect == Controller.ACTION_DOWN || mButtonL1 == Controller.ACTION_DOWN || mButtonR1 == Controller.ACTION_DOWN ||
+			mPadUp == Controller.ACTION_DOWN || mPadDown == Controller.ACTION_DOWN || mPadLeft == Controller.ACTION_DOWN || mPadRight == Controller.ACTION_DOWN)
 			{
 				anykey = true;
 			}
@@ -233,10 +233,10 @@ public class PowerVInput : MonoBehaviour
 	{
 		CONNECTED = true;
 		int mPadUp, mPadDown, mPadLeft, mPadRight;
-		mPadUp = Input.GetKey(KeyCode.UpArrow) ? 0 : 1;
-		mPadDown = Input.GetKey(KeyCode.DownArrow) ? 0 : 1;
-		mPadLeft = Input.GetKey(KeyCode.LeftArrow) ? 0 : 1;
-		mPadRight = Input.GetKey(KeyCode.RightArrow) ? 0 : 1;
+		mPadUp = Input.GetKey(KeyCode.UpArrow) ? Controller.ACTION_DOWN : Controller.ACTION_UP;
+		mPadDown = Input.GetKey(KeyCode.DownArrow) ? Controller.ACTION_DOWN : Controller.ACTION_UP;
+		mPadLeft = Input.GetKey(KeyCode.LeftArrow) ? Controller.ACTION_DOWN : Controller.ACTION_UP;
+		mPadRight = Input.GetKey(KeyCode.RightArrow) ? Controller.ACTION_DOWN : Controller.ACTION_UP;
 
 		ProcessInput (PowerVKeyCode.KEYCODE_DPAD_UP, mPadUp);
 		ProcessInput (PowerVKeyCode.KEYCODE_DPAD_DOWN, mPadDown);
