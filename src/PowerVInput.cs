@@ -176,7 +176,6 @@ public class PowerVInput : MonoBehaviour
 				return;
 			}
 
-			int mPower = mActivity.Get<int> ("mPower");
 			int mButtonA = mActivity.Get<int> ("mButtonA");
 			int mButtonB = mActivity.Get<int> ("mButtonB");
 			int mButtonX = mActivity.Get<int> ("mButtonX");
@@ -196,7 +195,6 @@ public class PowerVInput : MonoBehaviour
 			AXIS_X = mActivity.Get<float>("mAxisX");
 			AXIS_Y = mActivity.Get<float>("mAxisY");
 			AXIS_Z = mActivity.Get<float>("mAxisZ");
-			float rZ = mActivity.Get<float>("mAxisRZ");
 
 			ProcessInput (PowerVKeyCode.KEYCODE_BUTTON_A, mButtonA);
 			ProcessInput (PowerVKeyCode.KEYCODE_BUTTON_B, mButtonB);

@@ -227,7 +227,7 @@ public class RRXperiaController : MonoBehaviour {
                 if(pos.x >= zeroX && pos.x <= zeroX + AndroidInput.secondaryTouchHeight) {
                         // Maps a square of side secondaryTouchHeight to -1..1 with y flipped. With
                         // height 360 and zero at (0, 0), a touch at (270, 90) gives (0.5, 0.5).
-                        return new Vector2((pos.x - zeroX) / (float)(AndroidInput.secondaryTouchHeight) * 2f - 1f, ((pos.y - zeroY) / (float)(AndroidInput.secondaryTouchHeight) * 2f - 1f) * -1f);
+                        return new Vector2((pos.x - zeroX) / AndroidInput.secondaryTouchHeight * 2f - 1f, ((pos.y - zeroY) / AndroidInput.secondaryTouchHeight * 2f - 1f) * -1f);
                 }
             }
         }

@@ -107,7 +107,6 @@ public class SkateShopHandler : UIController
 	{
 		GameObject tempButton = null;
 		RRUIButton button = null;	
-		UIStateToggleBtn toggleBtn = null;
 		
 		tempButton = Utils.FindChildByName(buttonsGO, "BTN_BACK");
 		GameObject navBack = tempButton;
@@ -186,8 +185,6 @@ public class SkateShopHandler : UIController
 	void ConfigBuyExp()
 	{
 		GameObject tempGameObject = null;
-		RRUIButton tempButton = null;	
-		UIStateToggleBtn toggleBtn = null;
 		
 		SpriteText tempText = null;
 		
@@ -205,7 +202,6 @@ public class SkateShopHandler : UIController
 	{
 		GameObject tempGameObject = null;
 		RRUIButton tempButton = null;	
-		UIStateToggleBtn toggleBtn = null;
 		
 		SpriteText tempText = null;
 		
@@ -466,7 +462,6 @@ public class SkateShopHandler : UIController
 	
 	void ShowShortview()
 	{
-		RRUIButton button;
 		GameObject tempGameObject;
 		
 		// Hides every item first, so only the chosen item's short view is visible.

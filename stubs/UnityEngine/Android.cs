@@ -56,12 +56,12 @@ namespace UnityEngine
 		internal static AndroidJavaObject Phone()
 		{
 			AndroidJavaObject activity = new AndroidJavaObject();
-			foreach(string button in new string[] { "mPower", "mButtonA", "mButtonB", "mButtonX", "mButtonY", "mButtonStart", "mButtonSelect",
+			foreach(string button in new string[] { "mButtonA", "mButtonB", "mButtonX", "mButtonY", "mButtonStart", "mButtonSelect",
 				"mButtonL1", "mButtonR1", "mPadUp", "mPadDown", "mPadLeft", "mPadRight" })
 			{
 				activity.fields[button] = 1;
 			}
-			foreach(string axis in new string[] { "mAxisX", "mAxisY", "mAxisZ", "mAxisRZ" })
+			foreach(string axis in new string[] { "mAxisX", "mAxisY", "mAxisZ" })
 			{
 				activity.fields[axis] = 0f;
 			}
