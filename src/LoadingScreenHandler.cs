@@ -16,10 +16,10 @@ public class LoadingScreenHandler : MonoBehaviour
 		// Kept across the scene change so the screen stays up while the next level loads.
 		DontDestroyOnLoad(gameObject);
 		
-		int previousC = PlayerPrefs.GetInt(CONST.KEY_LOADING_INDEX, 0);
+		int previousIndex = PlayerPrefs.GetInt(CONST.KEY_LOADING_INDEX, 0);
 		// Cycles 0..3 from the stored index, so the loaded prefab suffix is 1..4; e.g. stored 3
 		// gives 0 and loads "..._01".
-		int prefabNum = (previousC+1)%4;
+		int prefabNum = (previousIndex+1)%4;
 		RRDebug.Log(prefabNum);
 		
 		GameObject prefab = null;

@@ -237,10 +237,10 @@ public class MainMenuHandler : UIController
 		
 		////-----Localytics Tag: Store favourite Skateboard Mode by Event-----////
 		
-		Dictionary<string, string> localyticsCareerAttributes = new Dictionary<string, string>();
-		localyticsCareerAttributes.Add("SkateboardModesUsed", "FreeSkate_Mode");
+		Dictionary<string, string> localyticsFreeSkateAttributes = new Dictionary<string, string>();
+		localyticsFreeSkateAttributes.Add("SkateboardModesUsed", "FreeSkate_Mode");
 		
-		LocalyticsAndroid.tagEventWithAttributes("FavoriteSkateboardMode", localyticsCareerAttributes);
+		LocalyticsAndroid.tagEventWithAttributes("FavoriteSkateboardMode", localyticsFreeSkateAttributes);
 		
 		PlaySoundById(UISound.CONTINUE_SOUND);
 		CONST.GAME_MODE = GameMode.FreeSkate;
